@@ -1,0 +1,9 @@
+/// <summary>
+/// Movement actions and input handling every character must provide.
+/// </summary>
+public interface ITheCharacter {
+	void InputOfPlayer ()  ; 
+	void MoveRight ()  ; 
+	void MoveLeft ()  ; 
+	void JumpUp ()  ; 
+}
