@@ -82,7 +82,7 @@ public class Complete : MonoBehaviour
     private void OnEnable()
     {
         //Hiển thị Level:  ThePlayerManager.Instance.iCURRENT_MAP
-        txtTitle.text = ThePlayerManager.Instance.LIST_WORLD[ThePlayerManager.Instance.iCURRENT_MAP].strNameOfWorld.ToUpper() + " - LEVEL " + ThePlayerManager.Instance.iCURRENT_LEVEL;
+        txtTitle.text = ThePlayerManager.Instance.LIST_WORLD[ThePlayerManager.Instance.iCURRENT_MAP].strNameOfWorld.ToUpper() + " - LEVEL " + (ThePlayerManager.Instance.iCURRENT_LEVEL + 1);
 
         if (ThePlayerManager.Instance.iCURRENT_STAR == 3)
         {

@@ -84,6 +84,7 @@ public class TheCharacter : MonoBehaviour
     void Update()
     {
         if (Maincode_Gameplay.Instance == null) return;
+        InputOfPlayer();
         // bWalk is read before bWalk_Left and bWalk_Right are refreshed, so it reflects the
         // previous frame. Walking starts and stops one frame after the input changes.
         if(bWalk_Left || bWalk_Right)

@@ -24,7 +24,7 @@ public class TheEnemySensor : MonoBehaviour {
             return;
         }
         // Every collider touched must carry TheItemProperties or this throws.
-        if (other.GetComponent<TheItemProperties>().eItemTyle == ITEM_TYLE.WALL) {
+        if (other.GetComponent<TheItemProperties>().eItemTyle == TheEnumDefine.ITEMS_IN_GAME.Ground) {
             _theEnemy.ChangeDirection();
         }
     }
@@ -35,7 +35,7 @@ public class TheEnemySensor : MonoBehaviour {
         if (eTyle != TYLE.Hole) {
             return;
         }
-        if (other.GetComponent<TheItemProperties>().eItemTyle == ITEM_TYLE.WALL) {
+        if (other.GetComponent<TheItemProperties>().eItemTyle == TheEnumDefine.ITEMS_IN_GAME.Ground) {
             _theEnemy.ChangeDirection();
         }
     }

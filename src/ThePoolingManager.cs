@@ -180,7 +180,7 @@ public class ThePoolingManager : MonoBehaviour
 
     public void GetBulletOfPlayer(Vector2 _pos, Vector2 _direction)
     {
-        GameObject _objBullet = LIST_EFFECT_MANAGER[(int)EFFECT_TYLE.EFFECT_OF_MAN_ORIGINAL_BULLET].GetObjEffect();
+        GameObject _objBullet = LIST_EFFECT_MANAGER[(int)EFFECT_TYLE.BulletOfPlayer].GetObjEffect();
         _objBullet.transform.position = _pos;
         _objBullet.GetComponent<TheBullet>().vDireaction = _direction;
         // Only a positive x faces right. Zero or negative x turns the bullet 180 degrees.

@@ -89,6 +89,9 @@ public class Maincode_Gameplay : MonoBehaviour
 			TheButtonManager.Instance.ButtonShopCoinEnGem();
 		});
 
+		// Every level starts from the reset, so stars and collected counts start at 0.
+		ThePlayerManager.Instance.PlayerReset();
+
 		//CHECK IF THIS LEVEL NEED TO SHOW PREFAB AT FIRST TIME
 		int iWIndex 		= ThePlayerManager.Instance.iCURRENT_MAP;
 		int iLevel 			= ThePlayerManager.Instance.iCURRENT_LEVEL;
