@@ -150,6 +150,8 @@ public class Maincode_Gameplay : MonoBehaviour
 		StartCoroutine(_ie());
 
 		// HEART & BULLET & SIKIL - STRING
+		UpdateTextCoin();
+		UpdateTextGem();
 		UpdateTextBullet();
 		UpdateTextSkill();
 		UpdateHeart();

@@ -87,7 +87,30 @@ namespace UnityEngine
             {
                 foreach (FieldInfo _field in _type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (IsSerializedField(_field)) _field.SetValue(_target, CloneValue(_field.GetValue(_source), _map));
+                    if (IsSerializedField(_field)) _field.SetValue(_target, CloneValue(_field.GetValue(_source), _map) ?? EmptyValue(_field.FieldType));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Unity's serializer never leaves a string, list, array or serializable class null.
+        /// </summary>
+        private static object EmptyValue(Type _type)
+        {
+            if (_type == typeof(string)) return string.Empty;
+            if (_type.IsArray) return Array.CreateInstance(_type.GetElementType(), 0);
+            if (_type.IsClass && _type != typeof(object) && !typeof(Object).IsAssignableFrom(_type)) return Activator.CreateInstance(_type, true);
+            return null;
+        }
+
+        /// <summary>What loading a scene does to the fields its builder left null.</summary>
+        internal static void Deserialize(Component _component)
+        {
+            for (Type _type = _component.GetType(); _type != null && _type != typeof(object); _type = _type.BaseType)
+            {
+                foreach (FieldInfo _field in _type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (IsSerializedField(_field) && _field.GetValue(_component) == null) _field.SetValue(_component, EmptyValue(_field.FieldType));
                 }
             }
         }
