@@ -86,8 +86,8 @@ public static class TheScreen
             TheCharacter _character = Maincode_Gameplay.Instance._theCharacter;
             if (_character)
             {
-                _screen.AppendLine("character: " + _character.transform.position + (_character.eTheCharacterSpecialStatus == TheEnumDefine.CHARACTER_SPECIAL_STATUS.BeProtected ? " protected" : string.Empty)
-                    + (_character.transform.parent ? " riding " + _character.transform.parent.name : string.Empty)
+                _screen.AppendLine("character: " + (Vector2)_character.transform.position + (_character.eTheCharacterSpecialStatus == TheEnumDefine.CHARACTER_SPECIAL_STATUS.BeProtected ? " protected" : string.Empty)
+                    + (_character.transform.parent && _character.transform.parent.GetComponent<TheItemProperties>() ? " riding " + _character.transform.parent.name : string.Empty)
                     + " speed " + _character.fSpeedMove.ToString("F1", CultureInfo.InvariantCulture)
                     + (_character.transform.GetComponentInChildren<TheComponentMarget>() ? " magnet" : string.Empty));
             }
