@@ -83,6 +83,19 @@ public static class TheScreen
                 if (_color.a > 0f) iHeartShown++;
             }
             _screen.AppendLine("HUD: stars " + iStar + "/" + _stars.childCount + ", hearts " + iHeart + "/" + iHeartShown + ", status " + TheGameStatusManager.Instance.eGameStatus);
+            // What the camera sees of the level: its items and enemies, by name and position.
+            List<string> LIST_SEEN = new List<string>();
+            Vector3 _camera = Maincode_Gameplay.Instance.GetTranformOfMainCamera().position;
+            foreach (GameObject _obj in TheEngine.SceneObjects())
+            {
+                TheItemProperties _item = _obj.GetComponent<TheItemProperties>();
+                if (!_obj.activeInHierarchy || !_item || Mathf.Abs(_obj.transform.position.x - _camera.x) > 12f) continue;
+                if (_item.eItemTyle == TheEnumDefine.ITEMS_IN_GAME.Ground || _item.eItemTyle == TheEnumDefine.ITEMS_IN_GAME.CharacterPlayer || _item.eItemTyle == TheEnumDefine.ITEMS_IN_GAME.LimitSpaceForEnemies && !_obj.GetComponent<TheBullet>()) continue;
+                string _name = _item.eItemTyle == TheEnumDefine.ITEMS_IN_GAME.LostBlood ? "Thorn" : _obj.name.Replace("(Clone)", string.Empty);
+                TheEnemyClass _enemy = _obj.GetComponent<TheEnemyClass>();
+                LIST_SEEN.Add(_name + (_enemy && _enemy.eState == STATE.Dead ? "(dead)" : string.Empty) + (Vector2)_obj.transform.position);
+            }
+            _screen.AppendLine("in view: " + string.Join(" ", LIST_SEEN));
             TheCharacter _character = Maincode_Gameplay.Instance._theCharacter;
             if (_character)
             {
