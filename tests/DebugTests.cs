@@ -10,6 +10,13 @@ public class DebugTests : TheTestHost
     void P(string s, TheCharacter c) { output.WriteLine(s + " pos=" + c.transform.position + " hearts=" + ThePlayerManager.Instance.iCURRENT_HEART + " star=" + ThePlayerManager.Instance.iCURRENT_STAR + " st=" + TheGameStatusManager.Instance.eGameStatus + " parent=" + (c.transform.parent ? c.transform.parent.name : "-")); }
 
     [Fact]
+    public void Probe3()
+    {
+        ToMenu(); Wait(2f); Click("Setting"); Click("Credit");
+        for (int i = 0; i < 150; i++) { TheEngine.Step(); if (i % 5 == 0) output.WriteLine(i + " " + TheEngine.strSceneName + " loading=" + Shown("Loading") + " setting=" + Shown("Setting")); }
+    }
+
+    [Fact]
     public void Probe()
     {
         TheCharacter c = ToLevel(1);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -69,6 +70,16 @@ public abstract class TheTestHost : IDisposable
         return GameObject.Find(name) != null;
     }
 
+    protected static bool PopupShown(string name)
+    {
+        Transform _canvas = ThePopupManager.Instance.transform;
+        for (int i = 0; i < _canvas.childCount; i++)
+        {
+            if (_canvas.GetChild(i).name == name) return _canvas.GetChild(i).gameObject.activeSelf;
+        }
+        throw new ArgumentException("no popup " + name);
+    }
+
     protected static void ToMenu()
     {
         Wait(6f);
@@ -84,7 +95,7 @@ public abstract class TheTestHost : IDisposable
         Click("Skip");
         Wait(3f);
         Assert.Equal("LevelSelection", TheEngine.strSceneName);
-        if (Shown("NewWorld")) Click("CloseNewWorld");
+        if (PopupShown("NewWorld")) Click("CloseNewWorld");
     }
 
     protected static TheCharacter ToLevel(int iLevel)
@@ -106,6 +117,29 @@ public abstract class TheTestHost : IDisposable
         for (int i = 0; i < 2000 && (_key == KeyCode.D ? character.transform.position.x < x : character.transform.position.x > x); i++) TheEngine.Step();
         TheEngine.KeyUp(_key);
         TheEngine.Step();
+    }
+
+    /// <summary>What the game prints (logs, links, ads, analytics) while the action runs.</summary>
+    protected static string Printed(Action action)
+    {
+        TextWriter _old = Console.Out;
+        StringWriter _writer = new StringWriter();
+        Console.SetOut(_writer);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(_old);
+        }
+        return _writer.ToString();
+    }
+
+    /// <summary>The last sound the sound manager played.</summary>
+    protected static string LastSound()
+    {
+        return TheSoundManager.Instance._audioSource.lastOneShot.name;
     }
 
     protected static int Item(string id)
