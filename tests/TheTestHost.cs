@@ -92,8 +92,11 @@ public abstract class TheTestHost : IDisposable
         ToMenu();
         Click("Play");
         Wait(3f);
-        Click("Skip");
-        Wait(3f);
+        if (TheEngine.strSceneName == "Story")
+        {
+            Click("Skip");
+            Wait(3f);
+        }
         Assert.Equal("LevelSelection", TheEngine.strSceneName);
         if (PopupShown("NewWorld")) Click("CloseNewWorld");
     }
