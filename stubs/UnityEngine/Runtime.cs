@@ -272,6 +272,11 @@ namespace UnityEngine
         {
             DIC_COLOR[name] = value;
         }
+
+        public Color GetColor(string name)
+        {
+            return DIC_COLOR[name];
+        }
     }
 
     public class MeshRenderer : Renderer
