@@ -89,7 +89,7 @@ public static class TheScreen
             foreach (GameObject _obj in TheEngine.SceneObjects())
             {
                 TheItemProperties _item = _obj.GetComponent<TheItemProperties>();
-                if (!_obj.activeInHierarchy || !_item || Mathf.Abs(_obj.transform.position.x - _camera.x) > 12f) continue;
+                if (!_obj.activeInHierarchy || !_item || Mathf.Abs(_obj.transform.position.x - _camera.x) > 12f || Mathf.Abs(_obj.transform.position.y - _camera.y) > 8f) continue;
                 if (_item.eItemTyle == TheEnumDefine.ITEMS_IN_GAME.Ground || _item.eItemTyle == TheEnumDefine.ITEMS_IN_GAME.CharacterPlayer || _item.eItemTyle == TheEnumDefine.ITEMS_IN_GAME.LimitSpaceForEnemies && !_obj.GetComponent<TheBullet>()) continue;
                 string _name = _item.eItemTyle == TheEnumDefine.ITEMS_IN_GAME.LostBlood ? "Thorn" : _obj.name.Replace("(Clone)", string.Empty);
                 TheEnemyClass _enemy = _obj.GetComponent<TheEnemyClass>();
