@@ -127,7 +127,7 @@ public class Complete : MonoBehaviour
         txtCollectedGem.text = "0";
         StartCoroutine(IeShowStar());
 
-        TheAnalytics.Instance.Victory(ThePlayerManager.Instance.iCURRENT_MAP + 1, ThePlayerManager.Instance.iCURRENT_LEVEL);
+        TheAnalytics.Instance.Victory(ThePlayerManager.Instance.iCURRENT_MAP + 1, ThePlayerManager.Instance.iCURRENT_LEVEL + 1);
     }
 
     private IEnumerator IeShowStar()

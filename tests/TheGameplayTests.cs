@@ -359,7 +359,7 @@ public class TheGameplayTests : TheTestHost
             Wait(1.1f);
         });
         Assert.True(PopupShown("LevelComplete"));
-        Assert.Contains("Analytics: victory world=1, level=1", _printed);
+        Assert.Contains("Analytics: victory world=1, level=2", _printed);
         Assert.Equal("GREEN FOREST - LEVEL 2", TextOf("CompleteTitle"));
         Assert.Equal(1, ThePlayerManager.Instance.LIST_WORLD[0].LIST_STAR[1]);
         Assert.StartsWith("1,1,0", PlayerPrefs.GetString("star_world_1"));
