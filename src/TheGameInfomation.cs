@@ -55,11 +55,11 @@ public class TheGameInfomation : MonoBehaviour
         for (int iWorld = 1; iWorld <= System.Enum.GetValues(typeof(TheEnumDefine.WORLD_IN_GAME)).Length; iWorld++)
         {
             TheStarLevelOfWorld _world = new TheStarLevelOfWorld { strNameOfWorld = GetValueGameConfig("name_world_" + iWorld) };
-            string[] LIST_SAVED_STAR = PlayerPrefs.GetString("star_world_" + iWorld).Split(',');
+            string[] _saved = PlayerPrefs.GetString("star_world_" + iWorld).Split(',');
             int iTotalLevel = int.Parse(GetValueGameConfig("level_of_world_" + iWorld));
             for (int iLevel = 0; iLevel < iTotalLevel; iLevel++)
             {
-                _world.LIST_STAR.Add(iLevel < LIST_SAVED_STAR.Length && LIST_SAVED_STAR[iLevel] != string.Empty ? int.Parse(LIST_SAVED_STAR[iLevel]) : 0);
+                _world.LIST_STAR.Add(iLevel < _saved.Length && _saved[iLevel] != string.Empty ? int.Parse(_saved[iLevel]) : 0);
             }
             ThePlayerManager.Instance.LIST_WORLD.Add(_world);
         }
@@ -72,10 +72,10 @@ public class TheGameInfomation : MonoBehaviour
 
         // The shop list has a header line, then one row a pack, its columns split by ';'.
         TheShopManager.Instance.LIST_ITEM_CONFIG = new List<TheItemForShop>();
-        string[] LIST_ROW = Resources.Load<TextAsset>("shoplist").text.Trim().Split('\n');
-        for (int iRow = 1; iRow < LIST_ROW.Length; iRow++)
+        string[] _rows = Resources.Load<TextAsset>("shoplist").text.Trim().Split('\n');
+        for (int iRow = 1; iRow < _rows.Length; iRow++)
         {
-            string[] _column = LIST_ROW[iRow].Trim().Split(';');
+            string[] _column = _rows[iRow].Trim().Split(';');
             TheShopManager.Instance.LIST_ITEM_CONFIG.Add(new TheItemForShop
             {
                 INDEX = iRow - 1,

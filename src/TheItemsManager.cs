@@ -229,9 +229,9 @@ public class TheItemsManager : MonoBehaviour
     /// <summary>
     /// Each entry rolls its own chance in turn; the first gift that comes, or null.
     /// </summary>
-    public GameObject CallGiftFromBrick(List<ThePoolingManager.GIFT_OBJ> LIST_GIFT)
+    public GameObject CallGiftFromBrick(List<ThePoolingManager.GIFT_OBJ> _listGift)
     {
-        foreach (ThePoolingManager.GIFT_OBJ _gift in LIST_GIFT)
+        foreach (ThePoolingManager.GIFT_OBJ _gift in _listGift)
         {
             GameObject _obj = _gift.GetGift();
             if (_obj != null)
