@@ -85,6 +85,49 @@ public class TheLevelMakingTests : TheTestHost
         Assert.True(_shown && _hidden);
     }
 
+    private static Transform Mover(string name, bool cycle)
+    {
+        Transform _points = new GameObject(name + "Points").transform;
+        for (int i = 0; i < 3; i++)
+        {
+            Transform _point = new GameObject("P" + i).transform;
+            _point.SetParent(_points);
+            _point.localPosition = new Vector3(i * 2f, 0f, 0f);
+        }
+        Transform _moved = new GameObject(name).transform;
+        TheObjMovement _movement = new GameObject(name + "Mover").AddComponent<TheObjMovement>();
+        _movement.GROUP_POS = _points;
+        _movement.LIST_POS = new System.Collections.Generic.List<Transform>();
+        _movement.tranObjToMove = _moved;
+        _movement.fSpeed = 4f;
+        _movement.fTimeDelay = 1f;
+        _movement.bCycleMovement = cycle;
+        _movement.bTurnRender = true;
+        return _moved;
+    }
+
+    [Fact]
+    public void ObjMovement_LoopJumpsBackToTheFirstPoint_ToAndFroPausesAtTheEndsAndTurns()
+    {
+        TheEngine.Step();
+        Transform _loop = Mover("Loop", false), _pingPong = Mover("PingPong", true);
+        bool _loopJumpedBack = false;
+        int _framesAtEnd = 0;
+        float _angleGoingBack = -1f;
+        for (int i = 0; i < 300; i++)
+        {
+            float _before = _loop.position.x;
+            TheEngine.Step();
+            _loopJumpedBack |= _before > 3.5f && _loop.position.x < 0.5f;
+            if (_pingPong.position.x > 3.999f) _framesAtEnd++;
+            if (_angleGoingBack < 0f && _pingPong.position.x < 3.9f && _framesAtEnd > 0) _angleGoingBack = _pingPong.eulerAngles.z;
+        }
+        Assert.True(_loopJumpedBack);
+        Assert.Equal(0f, _loop.eulerAngles.z);
+        Assert.InRange(_framesAtEnd, 55, 70);
+        Assert.Equal(0f, _angleGoingBack);
+    }
+
     [Fact]
     public void Pooling_FixedEffectPools_BulletsSkillPartsGiftsAndItemPrefabs()
     {

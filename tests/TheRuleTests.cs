@@ -65,6 +65,21 @@ public class TheRuleTests : TheTestHost
     }
 
     [Fact]
+    public void Enemy_TurnsWhereTheGroundEndsBelowIt()
+    {
+        ToLevel(1);
+        GameObject _enemy = Object.Instantiate(ThePoolingManager.Instance.LIST_ENEMY_MOVE_HORZONTAL_IN_GAME[0]._preGameobj, new Vector3(20.5f, 2.5f, 0f), Quaternion.identity);
+        float _max = 0f;
+        for (int i = 0; i < 240; i++)
+        {
+            TheEngine.Step();
+            _max = Mathf.Max(_max, _enemy.transform.position.x);
+        }
+        Assert.InRange(_max, 22f, 22.3f);
+        Assert.True(_enemy.transform.position.x < 20.5f);
+    }
+
+    [Fact]
     public void CallGiftFromBrick_FirstGiftThatComes_OrNull()
     {
         Wait(0.1f);
