@@ -16,16 +16,6 @@ namespace UnityEngine
         {
             get { return TheEngine.FRAME_TIME * timeScale; }
         }
-
-        public static float time
-        {
-            get { return (float)TheEngine.dTime; }
-        }
-
-        public static float unscaledTime
-        {
-            get { return (float)TheEngine.dUnscaledTime; }
-        }
     }
 
     public enum KeyCode
