@@ -40,6 +40,19 @@ public class TheLevelMakingTests : TheTestHost
         Assert.True(_thorn.GetComponent<TheItemProperties>().bPlayerCanGoCross);
     }
 
+    /// <summary>The least and greatest x the object reaches over that many frames.</summary>
+    private static (float, float) RangeOfX(Transform moving, int frames)
+    {
+        float _min = float.MaxValue, _max = float.MinValue;
+        for (int i = 0; i < frames; i++)
+        {
+            TheEngine.Step();
+            _min = Mathf.Min(_min, moving.position.x);
+            _max = Mathf.Max(_max, moving.position.x);
+        }
+        return (_min, _max);
+    }
+
     [Fact]
     public void MovingScenery_LoopsTurnsAndRuns()
     {
@@ -49,27 +62,14 @@ public class TheLevelMakingTests : TheTestHost
         float _angle = _blade.eulerAngles.z;
         Wait(0.5f);
         Assert.Equal(_angle + 45f, _blade.eulerAngles.z, 0);
-        float _left = 99f, _right = 0f;
-        for (int i = 0; i < 900; i++)
-        {
-            TheEngine.Step();
-            _left = Mathf.Min(_left, _platform.position.x);
-            _right = Mathf.Max(_right, _platform.position.x);
-        }
+        (float _left, float _right) = RangeOfX(_platform, 900);
         Assert.Equal(5f, _left, 1);
         Assert.Equal(10f, _right, 1);
         LineRenderer _line = GameObject.Find("Rope").GetComponent<LineRenderer>();
         Assert.Equal(_platform.position, _line.positions[0]);
         Assert.Equal(new Vector3(7.5f, 11f, 0f), _line.positions[1]);
 
-        Transform _step = GameObject.Find("LadderStep").transform;
-        float _min = 99f, _max = 0f;
-        for (int i = 0; i < 600; i++)
-        {
-            TheEngine.Step();
-            _min = Mathf.Min(_min, _step.position.x);
-            _max = Mathf.Max(_max, _step.position.x);
-        }
+        (float _min, float _max) = RangeOfX(GameObject.Find("LadderStep").transform, 600);
         Assert.Equal(45f, _min, 1);
         Assert.Equal(53f, _max, 1);
 
