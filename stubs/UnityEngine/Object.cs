@@ -224,20 +224,9 @@ namespace UnityEngine
             set { objGameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return objGameObject.tag; }
-            set { objGameObject.tag = value; }
-        }
-
         public T GetComponent<T>()
         {
             return objGameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return objGameObject.GetComponent(type);
         }
 
         public T GetComponentInChildren<T>()

@@ -104,7 +104,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
     }
 
@@ -161,7 +160,7 @@ namespace UnityEngine
                 float _enter = RayDistance(_collider, origin, _dir);
                 if (_enter <= distance && _enter < _hit.distance)
                 {
-                    _hit = new RaycastHit2D { collider = _collider, distance = _enter, point = origin + _dir * _enter };
+                    _hit = new RaycastHit2D { collider = _collider, distance = _enter };
                 }
             }
             if (_hit.collider == null) _hit.distance = 0f;
