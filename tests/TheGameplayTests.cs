@@ -153,8 +153,9 @@ public class TheGameplayTests : TheTestHost
         Assert.Equal(1, CountOf("UsedBox"));
         Assert.True(CountOf("Drop") > 0);
 
+        WalkTo(_character, 21.8f);
         JumpRight(_character, 26f);
-        WalkTo(_character, 27f);
+        JumpRight(_character, 27f);
         Wait(0.6f);
         Wait(0.3f);
         Assert.True(_character.transform.position.y > 6f);
@@ -313,8 +314,10 @@ public class TheGameplayTests : TheTestHost
     {
         TheCharacter _character = ToLevel(1);
         WalkTo(_character, 13f);
-        string _printed = Printed(() => WalkTo(_character, 23f));
-        Wait(2f);
+        WalkTo(_character, 21.5f);
+        TheEngine.KeyDown(KeyCode.D);
+        Wait(3f);
+        TheEngine.KeyUp(KeyCode.D);
         Assert.Equal(TheGameStatusManager.GAME_STATUS.GameOver, TheGameStatusManager.Instance.eGameStatus);
         Assert.Equal("GameOver", TheSoundManager.Instance.LIST_SOUND_CONFIG[(int)TheSoundManager.SOUND_TYLE.GameOver].eAudioClip.name);
         Assert.True(PopupShown("GameOver"));

@@ -82,6 +82,13 @@ public class TheMenuTests : TheTestHost
     }
 
     [Fact]
+    public void Menu_TitleIsSizedToTheScreenWidth()
+    {
+        ToMenu();
+        Assert.Equal(1920 / 30, GameObject.Find("NameGame").GetComponent<Text>().fontSize);
+    }
+
+    [Fact]
     public void Menu_PlayOpensStoryUntilTheFirstLevelHasAStar()
     {
         ToMenu();

@@ -232,9 +232,22 @@ namespace UnityEngine
                         foreach ((Vector2 _ownMin, Vector2 _ownMax) in _collider.Boxes())
                         {
                             if (!(_ownMin.x < _max.x && _ownMax.x > _min.x && _ownMin.y < _max.y && _ownMax.y > _min.y)) continue;
-                            float _shift = _body.velocity.y <= 0f ? _max.y - _ownMin.y : _min.y - _ownMax.y;
-                            _body.transform.position += new Vector3(0f, _shift, 0f);
-                            _body.velocity.y = 0f;
+                            // Out along the axis of least overlap: up from a floor, down from a
+                            // ceiling, sideways from a wall, losing the speed into it; landing
+                            // also stops the slide.
+                            float _upOrDown = _ownMin.y + _ownMax.y >= _min.y + _max.y ? _max.y - _ownMin.y : _min.y - _ownMax.y;
+                            float _side = _ownMin.x + _ownMax.x >= _min.x + _max.x ? _max.x - _ownMin.x : _min.x - _ownMax.x;
+                            if (Math.Abs(_upOrDown) <= Math.Abs(_side))
+                            {
+                                _body.transform.position += new Vector3(0f, _upOrDown, 0f);
+                                if (_upOrDown > 0f) _body.velocity = new Vector2(0f, Math.Max(_body.velocity.y, 0f));
+                                else _body.velocity.y = Math.Min(_body.velocity.y, 0f);
+                            }
+                            else
+                            {
+                                _body.transform.position += new Vector3(_side, 0f, 0f);
+                                _body.velocity.x = 0f;
+                            }
                         }
                     }
                 }

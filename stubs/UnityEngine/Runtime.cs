@@ -1,6 +1,7 @@
 // Stand-in for the rest of the Unity engine that src/ calls: time, input, logging, application,
 // screen, resources, saves, scenes, cameras, renderers, animation, audio and the attributes.
-// Nothing is drawn or heard; each part records the state the scripts set.
+// Nothing is drawn or heard (a clip that starts prints its name); each part records the state
+// the scripts set.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -325,7 +326,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Plays nothing; a clip counts as playing until its length has run (unscaled time).</summary>
+    /// <summary>Plays nothing but prints the clip's name; a clip counts as playing until its length has run (unscaled time).</summary>
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
@@ -342,6 +343,7 @@ namespace UnityEngine
         public void Play()
         {
             dStartTime = TheEngine.dUnscaledTime;
+            Heard(clip);
         }
 
         public void Stop()
@@ -352,6 +354,13 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
         {
             lastOneShot = clip;
+            Heard(clip);
+        }
+
+        /// <summary>What a player would hear: one line a clip started on a source that isn't muted.</summary>
+        private void Heard(AudioClip _clip)
+        {
+            if (!mute && _clip != null) Console.WriteLine("sound: " + _clip.name);
         }
     }
 
