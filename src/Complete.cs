@@ -188,11 +188,10 @@ public class Complete : MonoBehaviour
             yield return new WaitForSecondsRealtime(0.5f);
         }
 
-        // The bonus count always shows at least 1, even when iBonusCoin is 0, because the counter
-        // is raised before the check.
+        // A bonus of 0 is not counted up, so the text keeps "BONUS 0".
         int _iTempCoin = 0;
 
-        for (int i = 0; i < 5000; i++)
+        for (int i = 0; i < 5000 && _iTempCoin < iBonusCoin; i++)
         {
             yield return new WaitForSecondsRealtime(0.03f);
 
@@ -212,7 +211,7 @@ public class Complete : MonoBehaviour
 
         int _iTempGem = 0;
 
-        for (int i = 0; i < 5000; i++)
+        for (int i = 0; i < 5000 && _iTempGem < iBonusGem; i++)
         {
             yield return new WaitForSecondsRealtime(0.03f);
 
@@ -275,16 +274,15 @@ public class Complete : MonoBehaviour
 
         //Thử thách mỗi màn chơi vượt qua được hiển thị popup yêu cầu rating app, mỗi màn hj chỉ hiển thị 1 lần, hj người chơi chơi lại màn này hj k show nữa
         yield return new WaitForSecondsRealtime(0.1f);
-        // bShowedRating is set after the first completed level even when no rating popup is shown,
-        // so the popup only appears if levels 3, 8, 15 or 20 are the first completed.
+        // bShowedRating is set once the rating popup has been shown, so it appears once a session.
         if(!bShowedRating)
         {
             if (ThePlayerManager.Instance.iCURRENT_LEVEL == 3 || ThePlayerManager.Instance.iCURRENT_LEVEL == 8 || ThePlayerManager.Instance.iCURRENT_LEVEL == 15 || ThePlayerManager.Instance.iCURRENT_LEVEL == 20)
             {
                 ThePopupManager.Instance.ShowPopup(POPUP.Rating);
-            }
 
-            bShowedRating = true;
+                bShowedRating = true;
+            }
         }
     }
 }

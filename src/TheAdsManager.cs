@@ -18,7 +18,8 @@ public class TheAdsManager : MonoBehaviour
         }
         else
         {
-            DestroyImmediate(this);
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);

@@ -17,7 +17,8 @@ public class TheAnalytics : MonoBehaviour
         }
         else
         {
-            DestroyImmediate(this);
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);

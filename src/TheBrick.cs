@@ -8,7 +8,6 @@ public class TheBrick : MonoBehaviour {
     private bool bCanBeDestroyByHead;
     [SerializeField]
     private bool bCanBeDestroyByBullet;
-    [SerializeField]
     public bool CanBeDestroyBuyHead() {
         return bCanBeDestroyByHead;
     }

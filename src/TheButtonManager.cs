@@ -15,7 +15,8 @@ public class TheButtonManager : MonoBehaviour
         }
         else
         {
-            DestroyImmediate(this);
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);

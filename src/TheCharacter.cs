@@ -71,7 +71,7 @@ public class TheCharacter : MonoBehaviour
 
     private void OnEnable()
     {
-        if ((int)tranRender.eulerAngles.z == 0)
+        if ((int)tranRender.eulerAngles.y == 0)
         {
             vDirection.x = 1f;
         }

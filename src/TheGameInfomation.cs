@@ -26,7 +26,8 @@ public class TheGameInfomation : MonoBehaviour
         }
         else
         {
-            DestroyImmediate(this);
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);

@@ -41,8 +41,7 @@ public class TheLevelPrefab : MonoBehaviour
     public List<ENEMIE_MOVE_HORIZONTAL> LIST_ENEMY_IN_GAME;
 
     /// <summary>
-    /// Only the first instance is kept, but OnDisable always clears Instance, even when it is
-    /// another level that is disabled.
+    /// Only the first instance is kept; OnDisable clears Instance only when it is this level.
     /// </summary>
     private void Awake()
     {
@@ -73,7 +72,7 @@ public class TheLevelPrefab : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
-        Instance = null;
+        if (Instance == this) Instance = null;
     }
 
     /// <summary>

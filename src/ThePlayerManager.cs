@@ -29,6 +29,7 @@ public class ThePlayerManager : MonoBehaviour
         else
         {
             DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this);

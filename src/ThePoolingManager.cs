@@ -136,18 +136,19 @@ public class ThePoolingManager : MonoBehaviour
         }
         else
         {
-            DestroyImmediate(this);
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);
     }
 
     /// <summary>
-    /// Clearing Instance lets a later manager register itself.
+    /// Clearing Instance lets a later manager register itself; a duplicate leaves it alone.
     /// </summary>
     private void OnDestroy()
     {
-        Instance = null;
+        if (Instance == this) Instance = null;
     }
 
     // Start is called before the first frame update
@@ -181,6 +182,8 @@ public class ThePoolingManager : MonoBehaviour
     public void GetBulletOfPlayer(Vector2 _pos, Vector2 _direction)
     {
         GameObject _objBullet = LIST_EFFECT_MANAGER[(int)EFFECT_TYLE.BulletOfPlayer].GetObjEffect();
+        // When the pool is exhausted, no bullet is fired.
+        if (!_objBullet) return;
         _objBullet.transform.position = _pos;
         _objBullet.GetComponent<TheBullet>().vDireaction = _direction;
         // Only a positive x faces right. Zero or negative x turns the bullet 180 degrees.

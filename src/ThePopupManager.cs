@@ -55,25 +55,25 @@ public class ThePopupManager : MonoBehaviour {
 
     #region Awake and Ondestroy
     /// <summary>
-    /// The first instance becomes the singleton; a later copy loses only this component, yet its
-    /// GameObject is still kept across scene loads below.
+    /// The first instance becomes the singleton; a later copy destroys its whole GameObject.
     /// </summary>
     private void Awake() {
         if (Instance == null) {
             Instance = this;
         }
         else {
-            DestroyImmediate(this);
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);
     }
     /// <summary>
     /// Runs for any destroyed instance, including a duplicate, and clears the static reference
-    /// either way.
+    /// only when it is this one.
     /// </summary>
     private void OnDestroy() {
-        Instance = null;
+        if (Instance == this) Instance = null;
     }
     #endregion
 

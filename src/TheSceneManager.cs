@@ -26,15 +26,15 @@ public class TheSceneManager : MonoBehaviour {
         }
         else {
             DestroyImmediate(this.gameObject);
+            return;
         }
 
-        // A duplicate destroys its whole GameObject, unlike the other managers which drop only the
-        // component.
+        // A duplicate destroys its whole GameObject and stops here.
         DontDestroyOnLoad(this);
 
     }
     private void OnDestroy() {
-        Instance = null;
+        if (Instance == this) Instance = null;
     }
     #endregion
     public void OpenScene(SCENE _nameScene) {

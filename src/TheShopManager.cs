@@ -35,14 +35,15 @@ public class TheShopManager : MonoBehaviour {
             Instance = this;
         }
         else {
-            // A duplicate loses only this component; its GameObject is still kept across scenes.
-            DestroyImmediate(this);
+            // A duplicate destroys its whole GameObject and stops here.
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);
     }
     private void OnDestroy() {
-        Instance = null;
+        if (Instance == this) Instance = null;
     }
     #endregion
 }

@@ -72,14 +72,15 @@ public class TheSoundManager : MonoBehaviour {
     public AudioSource _audioSource;
     #region Awake, OnDestroy
     /// <summary>
-    /// A duplicate loses only this component; the later AudioSource lookup still runs on it.
+    /// A duplicate destroys its whole GameObject and stops here.
     /// </summary>
     private void Awake() {
         if (Instance == null) {
             Instance = this;
         }
         else {
-            DestroyImmediate(this);
+            DestroyImmediate(this.gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this);
@@ -87,7 +88,7 @@ public class TheSoundManager : MonoBehaviour {
         _audioSource = GetComponent<AudioSource>();
     }
     private void OnDestroy() {
-        Instance = null;
+        if (Instance == this) Instance = null;
     }
     #endregion
     /// <summary>

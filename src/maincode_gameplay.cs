@@ -278,7 +278,7 @@ public class Maincode_Gameplay : MonoBehaviour
 		KeepCameraPos();
 
 		// RESTART MAP
-		if (Input.GetKeyDown(KeyCode.KeypadEnter))
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.KeypadEnter))
 		{
 			ResetMapForEditorMode();
 		}

@@ -145,6 +145,9 @@ public class TheLevelMakingTests : TheTestHost
         Assert.Equal(180f, _bullet.transform.eulerAngles.z);
         Wait(0.5f);
         Assert.Equal(-6f, _bullet.transform.position.x, 1);
+        // With every pooled bullet flying, a further shot fires none.
+        for (int i = 0; i < 5; i++) _pool.GetBulletOfPlayer(new Vector2(0f, 50f), new Vector2(1f, 0f));
+        Assert.Equal(5, TheEngine.SceneObjects().Count(_obj => _obj.activeInHierarchy && _obj.GetComponent<TheBullet>()));
 
         Assert.True(_pool.GetSkillComponent(TheEnumDefine.SKILL_OF_PLAYER.Marget).GetComponent<TheComponentMarget>());
         Assert.Equal("Flag", _pool.GetObjFromPooling(TheEnumDefine.ITEMS_IN_GAME.Flag).name);

@@ -26,6 +26,17 @@ public class TheMenuTests : TheTestHost
         TheEngine.LoadScene("Slash");
         TheEngine.Step();
         foreach (string _name in LIST_NAME) Assert.Single(TheEngine.SceneObjects(), _obj => _obj.name == _name);
+
+        // A second copy of each manager, as a scene that holds one loads it, destroys its whole
+        // object and leaves the first one as Instance.
+        object[] LIST_INSTANCE = { ThePopupManager.Instance, TheSoundManager.Instance, TheMusicManager.Instance, TheSceneManager.Instance, TheShopManager.Instance, ThePoolingManager.Instance };
+        foreach (GameObject _prefab in TheEngine.SceneObjects().First(_obj => _obj.GetComponent<MainCode_Slash>()).GetComponent<MainCode_Slash>().LIST_INIT_MANAGER) Object.Instantiate(_prefab);
+        TheEngine.Step();
+        Assert.Equal(LIST_INSTANCE, new object[] { ThePopupManager.Instance, TheSoundManager.Instance, TheMusicManager.Instance, TheSceneManager.Instance, TheShopManager.Instance, ThePoolingManager.Instance });
+        foreach (string _name in LIST_NAME) Assert.DoesNotContain(TheEngine.SceneObjects(), _obj => _obj.name == _name + "(Clone)");
+        Wait(6f);
+        Assert.Equal("Menu", TheEngine.strSceneName);
+        Assert.Empty(TheEngine.LIST_EXCEPTION);
     }
 
     [Fact]

@@ -72,6 +72,12 @@ namespace UnityEngine
             get { return TheEngine.strSceneName; }
         }
 
+        /// <summary>The game runs as a player build, never inside the editor.</summary>
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
         public static void LoadLevel(string name)
         {
             TheEngine.LoadScene(name);
@@ -373,6 +379,7 @@ namespace UnityEngine
         }
     }
 
+    [AttributeUsage(AttributeTargets.Field)]
     public class SerializeField : Attribute
     {
     }
