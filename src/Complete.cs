@@ -178,7 +178,7 @@ public class Complete : MonoBehaviour
 
                 //Số gem thu thập được
                 _iTempCollectedGem++;
-                txtCollectedGem.text = "" + _iTempCollectedGem.ToString();
+                txtCollectedGem.text = _iTempCollectedGem.ToString();
 
                 if (_iTempCollectedGem >= ThePlayerManager.Instance.iCollectedGemInLevel)
                 {

@@ -17,7 +17,7 @@ public class MainCode_Slash : MonoBehaviour
             // by name miss it.
             if (GameObject.Find(LIST_INIT_MANAGER[i].name)==false)
             {
-                GameObject _temp=Instantiate(LIST_INIT_MANAGER[i]) as GameObject;
+                GameObject _temp=Instantiate(LIST_INIT_MANAGER[i]);
                 _temp.name = LIST_INIT_MANAGER[i].name;
             }
         }

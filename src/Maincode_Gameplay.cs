@@ -103,7 +103,7 @@ public class Maincode_Gameplay : MonoBehaviour
 		GameObject pfLevelPrefab = (GameObject)Resources.Load ("World/World_" + (iWIndex + 1) + "/" + sNameLevel);
 
 		//LOAD FILE 
-		pfLevelPrefab = Instantiate(pfLevelPrefab) as GameObject;
+		pfLevelPrefab = Instantiate(pfLevelPrefab);
 
 		string sNameExtralFile 	= "Extral_level_" + (iLevel + 1);
 
@@ -114,7 +114,7 @@ public class Maincode_Gameplay : MonoBehaviour
 		//LOAD FILE 
 		if (extralFile)
 		{
-			extralFile =  Instantiate(extralFile) as GameObject;
+			extralFile =  Instantiate(extralFile);
 			// Placed at the level prefab's position so both line up.
 			extralFile.transform.position = pfLevelPrefab.transform.position;
 		}

@@ -96,8 +96,8 @@ public class TheCharacter : MonoBehaviour
             bWalk = false;
         }
         // Holding both left and right at once cancels out and gives no walking.
-        bWalk_Left = (bInput_left && !bInput_right) ? true : false;
-        bWalk_Right = (!bInput_left && bInput_right) ? true : false;
+        bWalk_Left = bInput_left && !bInput_right;
+        bWalk_Right = !bInput_left && bInput_right;
         bShot = bInput_shot;
 
         Move();

@@ -24,7 +24,6 @@ public class TheJumper : MonoBehaviour
             // Resets the character's jumper counter to -1 before the launch.
             _theCharactor.iJumperCounter = -1;
             _theCharactor.Jump(20);
-            _theCharactor = null;
         }
     }
 }

@@ -22,8 +22,7 @@ public class TheLevel : MonoBehaviour {
     {
         // The level number is the button's label, so a label that is not an integer throws here. A
         // label of "3" is level 3, stored below as iCURRENT_LEVEL 2.
-        int temp = (int.Parse(GetComponentInChildren<Text>().text));
-        return temp;
+        return int.Parse(GetComponentInChildren<Text>().text);
     }
 
     public void ButtonLevel()

@@ -66,7 +66,7 @@ public class TheMap : MonoBehaviour
         {
             return;
         }
-        TheLevel _levelObject = new TheLevel();
+        TheLevel _levelObject;
         for (int i = 0; i < iTotalLevel; i++)
         {
             _levelObject = LIST_BUTTON_LEVELS[i].GetComponent<TheLevel>();

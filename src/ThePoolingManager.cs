@@ -25,7 +25,7 @@ public class ThePoolingManager : MonoBehaviour
 
             for(int iCount = 0; iCount < iNumberInit; iCount++)
             {
-                GameObject _obj = Instantiate(objPrefabEffect) as GameObject;
+                GameObject _obj = Instantiate(objPrefabEffect);
                 _obj.SetActive(false);
                 // Pooled objects are parented to this manager, so they persist with it across
                 // scene loads.
@@ -156,8 +156,6 @@ public class ThePoolingManager : MonoBehaviour
     {
         for(int iCount = 0; iCount < LIST_EFFECT_MANAGER.Count; iCount++)
         {
-            EFFECT_MANAGER _test = new EFFECT_MANAGER();
-            _test.strName = _test.eEffectTyle.ToString();
             // The element is copied out, initialised and stored back. Calling Init on the list
             // element directly would change only a temporary copy.
             EFFECT_MANAGER _eManager = LIST_EFFECT_MANAGER[iCount];

@@ -20,7 +20,7 @@ namespace Tiled2Unity
         private void Update()
         {
             // This error message should be clue to the user that they need to re-import rather than attempting to play.
-            Debug.LogError(string.Format("ImportBehaviour based on '{0}' left in scene after importing. Check if import was successful and remove this object from scene {1}", this.Tiled2UnityXmlPath, base.gameObject.name));
+            Debug.LogError(string.Format("ImportBehaviour based on '{0}' left in scene after importing. Check if import was successful and remove this object from scene {1}", this.Tiled2UnityXmlPath, gameObject.name));
         }
     }
 }
