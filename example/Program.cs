@@ -85,7 +85,7 @@ public static class TheScreen
             _screen.AppendLine("HUD: stars " + iStar + "/" + _stars.childCount + ", hearts " + iHeart + "/" + iHeartShown + ", status " + TheGameStatusManager.Instance.eGameStatus);
             // What the camera sees of the level: its items and enemies, by name and position.
             List<string> LIST_SEEN = new List<string>();
-            Vector3 _camera = Maincode_Gameplay.Instance.GetTranformOfMainCamera().position;
+            Vector3 _camera = Maincode_Gameplay.Instance.GetTransformOfMainCamera().position;
             foreach (GameObject _obj in TheEngine.SceneObjects())
             {
                 TheItemProperties _item = _obj.GetComponent<TheItemProperties>();

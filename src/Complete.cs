@@ -265,11 +265,11 @@ public class Complete : MonoBehaviour
         {
             // z +10 puts the effect in front of the camera; the three bursts go off left, centre,
             // then right.
-            Instantiate(objEffCoinExplosion, Maincode_Gameplay.Instance.GetTranformOfMainCamera().position + new Vector3(-5f, -4f, 10), Quaternion.identity);
+            Instantiate(objEffCoinExplosion, Maincode_Gameplay.Instance.GetTransformOfMainCamera().position + new Vector3(-5f, -4f, 10), Quaternion.identity);
             yield return new WaitForSecondsRealtime(0.5f);
-            Instantiate(objEffCoinExplosion, Maincode_Gameplay.Instance.GetTranformOfMainCamera().position + new Vector3(0, -4f, 10), Quaternion.identity);
+            Instantiate(objEffCoinExplosion, Maincode_Gameplay.Instance.GetTransformOfMainCamera().position + new Vector3(0, -4f, 10), Quaternion.identity);
             yield return new WaitForSecondsRealtime(0.5f);
-            Instantiate(objEffCoinExplosion, Maincode_Gameplay.Instance.GetTranformOfMainCamera().position + new Vector3(5f, -4f, 10), Quaternion.identity);
+            Instantiate(objEffCoinExplosion, Maincode_Gameplay.Instance.GetTransformOfMainCamera().position + new Vector3(5f, -4f, 10), Quaternion.identity);
         }
 
         //Thử thách mỗi màn chơi vượt qua được hiển thị popup yêu cầu rating app, mỗi màn hj chỉ hiển thị 1 lần, hj người chơi chơi lại màn này hj k show nữa

@@ -17,8 +17,8 @@ public class MainCode_Slash : MonoBehaviour
             // by name miss it.
             if (GameObject.Find(LIST_INIT_MANAGER[i].name)==false)
             {
-                GameObject _temp=Instantiate(LIST_INIT_MANAGER[i]);
-                _temp.name = LIST_INIT_MANAGER[i].name;
+                GameObject _objManager=Instantiate(LIST_INIT_MANAGER[i]);
+                _objManager.name = LIST_INIT_MANAGER[i].name;
             }
         }
         

@@ -147,7 +147,7 @@ public class Maincode_Gameplay : MonoBehaviour
 		ThePopupManager.Instance.ShowOffLoading();
 
 		//IN & OUT 
-		StartCoroutine(_ie());
+		StartCoroutine(IeSetGamePlaying());
 
 		// HEART & BULLET & SIKIL - STRING
 		UpdateTextCoin();
@@ -167,7 +167,7 @@ public class Maincode_Gameplay : MonoBehaviour
 
 		buSkillShield.onClick.AddListener(()=> 
 		{
-			ThePlayerSkill.Instance.SkillSheild ();
+			ThePlayerSkill.Instance.SkillShield ();
 		});
 
 		buSkillShoes.onClick.AddListener(()=> 
@@ -176,7 +176,7 @@ public class Maincode_Gameplay : MonoBehaviour
 		});
 	}
 
-	IEnumerator _ie() 
+	IEnumerator IeSetGamePlaying() 
 	{
 		// DELAY 1 SECOND
 		yield return new WaitForSecondsRealtime(1);
@@ -324,7 +324,7 @@ public class Maincode_Gameplay : MonoBehaviour
 		mainCamera.position = vCurrentCamPos;
 	}
 
-	public Transform GetTranformOfMainCamera()
+	public Transform GetTransformOfMainCamera()
 	{
 		return mainCamera;
 	}

@@ -24,7 +24,7 @@ public class TheAnalytics : MonoBehaviour
         DontDestroyOnLoad(this.gameObject);
     }
 
-    public void StarLevel(int _iWorld, int _iLevel)
+    public void StartLevel(int _iWorld, int _iLevel)
     {
         Analytics.CustomEvent("start_level", new Dictionary<string, object> { { "world", _iWorld }, { "level", _iLevel } });
     }

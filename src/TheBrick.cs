@@ -8,10 +8,10 @@ public class TheBrick : MonoBehaviour {
     private bool bCanBeDestroyByHead;
     [SerializeField]
     private bool bCanBeDestroyByBullet;
-    public bool CanBeDestroyBuyHead() {
+    public bool CanBeDestroyByHead() {
         return bCanBeDestroyByHead;
     }
-    public bool CanBeDestroyBuyBullet() {
+    public bool CanBeDestroyByBullet() {
         return bCanBeDestroyByBullet;
     }
     public void DestroyThis() {

@@ -8,14 +8,14 @@ public class TheBullet : MonoBehaviour {
     [SerializeField]
     private float fSpeed;
     public Vector2 vDireaction;
-    Vector2 vStarPos;
-    Transform thisTranform;
+    Vector2 vStartPos;
+    Transform thisTransform;
     Vector2 _newpos;
     // Update is called once per frame
     void Update() {
         _newpos.y= this.transform.position.y;
         _newpos.x= this.transform.position.x + vDireaction.x;
-        thisTranform.position = Vector2.MoveTowards(thisTranform.position, _newpos, fSpeed * Time.deltaTime);
+        thisTransform.position = Vector2.MoveTowards(thisTransform.position, _newpos, fSpeed * Time.deltaTime);
     }
 
     private void OnTriggerEnter2D(Collider2D other) {
@@ -32,7 +32,7 @@ public class TheBullet : MonoBehaviour {
         // Every collider hit must carry TheItemProperties or this throws; pass-through items let
         // the bullet continue.
         if (!other.GetComponent<TheItemProperties>().bBulletCanGoCross) {
-            ThePoolingManager.Instance.GetEffect(EFFECT_TYLE.BulletPlayerExplosion, thisTranform.position);
+            ThePoolingManager.Instance.GetEffect(EFFECT_TYLE.BulletPlayerExplosion, thisTransform.position);
             TheSoundManager.Instance.PlaySoundCharacter(TheSoundManager.SOUND_CHARACTER.BulletExplosion, 0.6f);
             this.gameObject.SetActive(false);
         }
@@ -41,7 +41,7 @@ public class TheBullet : MonoBehaviour {
     /// Cached here so the transform is set each time a pooled bullet is reactivated.
     /// </summary>
     private void OnEnable() {
-        thisTranform = transform;
-        vStarPos = thisTranform.position;
+        thisTransform = transform;
+        vStartPos = thisTransform.position;
     }
 }

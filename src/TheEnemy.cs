@@ -28,8 +28,8 @@ public class TheEnemy : TheEnemyClass {
         bAllowMove = false;
         Invoke("AllowMove", fTimeDelayToTurnBack);
         if (_vDirection.x > 0) {
-            RotationTranform(tranRender, Vector3.zero);
-        }else RotationTranform(tranRender, new Vector3(0, 180, 0));
+            RotationTransform(tranRender, Vector3.zero);
+        }else RotationTransform(tranRender, new Vector3(0, 180, 0));
     }
     void Update() {
         // Movement only runs while this flag is set, which must be turned on from outside.
@@ -71,9 +71,9 @@ public class TheEnemy : TheEnemyClass {
     public void AllowMove() {
         bAllowMove = true;
         if (_vDirection.x > 0) {
-            RotationTranform(tranRender, Vector3.zero);
+            RotationTransform(tranRender, Vector3.zero);
         }
-        else RotationTranform(tranRender, new Vector3(0, 180, 0));
+        else RotationTransform(tranRender, new Vector3(0, 180, 0));
     }
     //---hit bullet
     public override void HitBullet(int _blood = 1) {

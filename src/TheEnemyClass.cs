@@ -36,7 +36,7 @@ public abstract class TheEnemyClass : MonoBehaviour {
         _rig.velocity = Vector3.zero;
         _rig.velocity += new Vector2(0, 8);
         eState = STATE.Dead;
-        TheSoundManager.Instance.PlayerSound(auSoundDead);
+        TheSoundManager.Instance.PlaySound(auSoundDead);
         Invoke("Destroy", 1f);
     }
     void Destroy() {
@@ -55,7 +55,7 @@ public abstract class TheEnemyClass : MonoBehaviour {
     }
 
     ///-----Rotation
-    public void RotationTranform(Transform _tran, Vector3 _direction) {
+    public void RotationTransform(Transform _tran, Vector3 _direction) {
         _tran.eulerAngles = _direction;
     }
 

@@ -142,7 +142,7 @@ public class TheItemsManager : MonoBehaviour
             {
                 _item.GetComponent<TheBoxGift>().HitMe();
             }
-            else if (_item.GetComponent<TheBrick>() && _item.GetComponent<TheBrick>().CanBeDestroyBuyHead())
+            else if (_item.GetComponent<TheBrick>() && _item.GetComponent<TheBrick>().CanBeDestroyByHead())
             {
                 TheSoundManager.Instance.PlaySoundInGame(TheSoundManager.SOUND_IN_GAME.BrickBrocken);
                 _item.GetComponent<TheBrick>().DestroyThis();

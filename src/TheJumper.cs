@@ -6,7 +6,7 @@ public class TheJumper : MonoBehaviour
 {
     public Animator aniJumper;
 
-    public void PlayerAnimation()
+    public void PlayAnimation()
     {
         aniJumper.Play(0);
     }
@@ -15,15 +15,15 @@ public class TheJumper : MonoBehaviour
     /// Waits half a second for the pad animation, then launches only if the character is still
     /// within 0.5 units horizontally of the pad.
     /// </summary>
-    public IEnumerator IeJump(TheCharacter _theCharactor)
+    public IEnumerator IeJump(TheCharacter _theCharacter)
     {
-        PlayerAnimation();
+        PlayAnimation();
         yield return new WaitForSeconds(0.5f);
-        if (Mathf.Abs(_theCharactor.transform.position.x - transform.position.x) < 0.5f)
+        if (Mathf.Abs(_theCharacter.transform.position.x - transform.position.x) < 0.5f)
         {
             // Resets the character's jumper counter to -1 before the launch.
-            _theCharactor.iJumperCounter = -1;
-            _theCharactor.Jump(20);
+            _theCharacter.iJumperCounter = -1;
+            _theCharacter.Jump(20);
         }
     }
 }

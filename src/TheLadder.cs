@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class TheLadder : MonoBehaviour
 {
-    private Transform thisTranform;
+    private Transform thisTransform;
 
     private Vector2 vOriginalPos;
     private Vector2 vNewPos;
@@ -33,12 +33,12 @@ public class TheLadder : MonoBehaviour
 
     void Start()
     {
-        thisTranform = transform;
-        vOriginalPos = thisTranform.position;
+        thisTransform = transform;
+        vOriginalPos = thisTransform.position;
         // iIndexOfList is still 0 here, so the ladder snaps to the first point, and the next
         // target becomes index 1.
         vNewPos = LIST_POS[iIndexOfList].position;
-        thisTranform.position = vNewPos;
+        thisTransform.position = vNewPos;
         iIndexOfList = 1;
     }
 
@@ -49,11 +49,11 @@ public class TheLadder : MonoBehaviour
 
     void Update()
     {
-        thisTranform.position = Vector2.MoveTowards(thisTranform.position, vNewPos, Time.deltaTime * fSpeedMove);
+        thisTransform.position = Vector2.MoveTowards(thisTransform.position, vNewPos, Time.deltaTime * fSpeedMove);
 
         // Exact Vector2 equality works because MoveTowards returns the target itself once it is
         // within one step.
-        if ((Vector2)thisTranform.position == vNewPos)
+        if ((Vector2)thisTransform.position == vNewPos)
         {
             // bDirectionUp starts false, so after reaching point 1 the first step goes back down
             // to 0 before the ladder reverses and climbs.

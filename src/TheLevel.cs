@@ -32,11 +32,11 @@ public class TheLevel : MonoBehaviour {
         {
             // iCURRENT_MAP is zero-based and world folders are one-based. Map 0, label 3 loads
             // "World/World_1/Level_3".
-            if (CheckLevelExits(ThePlayerManager.Instance.iCURRENT_MAP + 1, GetIndexOfLevel()) == true)
+            if (CheckLevelExists(ThePlayerManager.Instance.iCURRENT_MAP + 1, GetIndexOfLevel()) == true)
             {
                 TheSoundManager.Instance.PlaySound(TheSoundManager.SOUND_TYLE.LevelButton, 1.0f);
 
-                TheAnalytics.Instance.StarLevel(ThePlayerManager.Instance.iCURRENT_MAP + 1, GetIndexOfLevel());
+                TheAnalytics.Instance.StartLevel(ThePlayerManager.Instance.iCURRENT_MAP + 1, GetIndexOfLevel());
                 ThePlayerManager.Instance.iCURRENT_LEVEL = GetIndexOfLevel() - 1;
                 TheSceneManager.Instance.OpenScene(TheSceneManager.SCENE.Gameplay);
             }
@@ -55,10 +55,10 @@ public class TheLevel : MonoBehaviour {
             }
             else
             {
-                if (CheckLevelExits(ThePlayerManager.Instance.iCURRENT_MAP + 1, GetIndexOfLevel()) == true)
+                if (CheckLevelExists(ThePlayerManager.Instance.iCURRENT_MAP + 1, GetIndexOfLevel()) == true)
                 {
                     TheSoundManager.Instance.PlaySound(TheSoundManager.SOUND_TYLE.LevelButton, 1.0f);
-                    TheAnalytics.Instance.StarLevel(ThePlayerManager.Instance.iCURRENT_MAP + 1, GetIndexOfLevel());
+                    TheAnalytics.Instance.StartLevel(ThePlayerManager.Instance.iCURRENT_MAP + 1, GetIndexOfLevel());
                     ThePlayerManager.Instance.iCURRENT_LEVEL = GetIndexOfLevel() - 1;
                     TheSceneManager.Instance.OpenScene(TheSceneManager.SCENE.Gameplay);
                 }
@@ -83,7 +83,7 @@ public class TheLevel : MonoBehaviour {
     /// Resources.Load returns null when nothing exists at that path under a Resources folder.
     /// Loading the prefab only to test it still costs a load.
     /// </summary>
-    private bool CheckLevelExits(int iMap, int iLevel)
+    private bool CheckLevelExists(int iMap, int iLevel)
     {
         string stringPathLevel = "Level_" + iLevel;
         GameObject checkObjIsNotNull = Resources.Load<GameObject>("World/World_" + iMap+ "/" + stringPathLevel);

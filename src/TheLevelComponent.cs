@@ -38,14 +38,14 @@ public class TheLevelComponent : MonoBehaviour {
 			
 			for (int i = 0; i < length; i++) { 
 				
-				int intCout = ThePoolingManager.Instance.LIST_BACKGROUND_OBJ_IN_GAME[(int) TheLevelPrefab.Instance.eBackgroundOfWorld].LIST_BACKGROUND_OBJ.Count  ; 
+				int intCount = ThePoolingManager.Instance.LIST_BACKGROUND_OBJ_IN_GAME[(int) TheLevelPrefab.Instance.eBackgroundOfWorld].LIST_BACKGROUND_OBJ.Count  ; 
 				// The integer Random.Range excludes its upper bound, so this picks an index from 0
 				// to Count-1.
-				intCout = UnityEngine.Random.Range(0, intCout) ; 
+				intCount = UnityEngine.Random.Range(0, intCount) ; 
 				
 				// Background objects are not parented to the marker; they take the child's world
 				// position.
-				Instantiate(ThePoolingManager.Instance.LIST_BACKGROUND_OBJ_IN_GAME[(int) TheLevelPrefab.Instance.eBackgroundOfWorld].LIST_BACKGROUND_OBJ[intCout] , this.transform.GetChild(i).position , Quaternion.identity) ; 
+				Instantiate(ThePoolingManager.Instance.LIST_BACKGROUND_OBJ_IN_GAME[(int) TheLevelPrefab.Instance.eBackgroundOfWorld].LIST_BACKGROUND_OBJ[intCount] , this.transform.GetChild(i).position , Quaternion.identity) ; 
 				
 			}
 			

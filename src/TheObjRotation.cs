@@ -32,10 +32,10 @@ public class TheObjRotation : MonoBehaviour
         }
     }
 
-    void Update() => Rotato();
+    void Update() => Rotate();
     private Vector3 _euler = new Vector3(0, 0, 0);
 
-    private void Rotato()
+    private void Rotate()
     {
         // The angle is written absolutely each frame, so any starting rotation on the object is
         // lost.

@@ -37,7 +37,7 @@ public class ThePlayerSkill : MonoBehaviour
         UseSkill("current_shoes", SKILL_OF_PLAYER.FasterShoes, TheSoundManager.SOUND_IN_GAME.UsingSkill_Shoes, "time_skill_shoes");
     }
 
-    public void SkillSheild()
+    public void SkillShield()
     {
         UseSkill("current_shield", SKILL_OF_PLAYER.Shield, TheSoundManager.SOUND_IN_GAME.UsingSkill_Shield, "time_skill_shield");
     }

@@ -191,9 +191,9 @@ public class ThePopupManager : MonoBehaviour {
     /// <summary>
     /// The back-click sound plays for every popup, Loading included.
     /// </summary>
-    public void TurnOffPopup(POPUP _poup) {
+    public void TurnOffPopup(POPUP _popup) {
         TheSoundManager.Instance.PlaySound(TheSoundManager.SOUND_TYLE.ClickBack);
-        switch (_poup) {
+        switch (_popup) {
             case POPUP.Pause:
                 _Pause.SetActive(false);
                 break;

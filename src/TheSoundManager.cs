@@ -110,7 +110,7 @@ public class TheSoundManager : MonoBehaviour {
     /// <summary>
     /// Plays a clip directly, bypassing the enum lists; a null clip is passed straight through.
     /// </summary>
-    public void PlayerSound(AudioClip _audioClip) {
+    public void PlaySound(AudioClip _audioClip) {
         _audioSource.PlayOneShot(_audioClip);
     }
 }

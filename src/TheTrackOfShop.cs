@@ -11,7 +11,7 @@ public class TheTrackOfShop : MonoBehaviour {
 	
 	public int INDEX_OF_LIST_ITEM_CONFIG ; 
 	
-	private Text txtTittle , txtComment , txtPrice ,txtNumber ; 
+	private Text txtTitle , txtComment , txtPrice ,txtNumber ; 
 	private Image imaIconPrice ; 
 	private Button buBuy ; 
 	
@@ -24,7 +24,7 @@ public class TheTrackOfShop : MonoBehaviour {
 		// The animator stays off until the first press.
 		_animator.enabled = false; 
 		_theItem = TheShopManager.Instance.LIST_ITEM_CONFIG[INDEX_OF_LIST_ITEM_CONFIG] ; 
-		txtTittle = this.transform.GetChild(0).GetComponent<Text>() ; 
+		txtTitle = this.transform.GetChild(0).GetComponent<Text>() ; 
 		txtComment = this.transform.GetChild(3).GetComponent<Text>() ; 
 		
 		// Unity throws when the child index is out of range. Rows without a sixth child keep
@@ -43,7 +43,7 @@ public class TheTrackOfShop : MonoBehaviour {
 			ButtonBuy ()  ; 
 		});
 		
-		txtTittle.text = _theItem.strNamePack ; 
+		txtTitle.text = _theItem.strNamePack ; 
 		txtComment.text = _theItem.strComment ; 
 		
 		// Only the first nonzero price shows, in the order coin, gem, dollar. For dollar, the icon
@@ -63,7 +63,7 @@ public class TheTrackOfShop : MonoBehaviour {
 		
 		// Sizes follow screen width with integer division; at 1920 pixels wide: title 48... 54,
 		// comment 34, count 48.
-		txtTittle.fontSize = Screen.width / 35 ; 
+		txtTitle.fontSize = Screen.width / 35 ; 
 		txtComment.fontSize = Screen.width / 55 ; 
 		txtPrice.fontSize = Screen.width / 35 ;
 		

@@ -72,7 +72,7 @@ public class TheGameplayTests : TheTestHost
     public void Camera_FollowsTheCharacterWithinTheLevelsEdges()
     {
         TheCharacter _character = ToLevel(1);
-        Transform _camera = Maincode_Gameplay.Instance.GetTranformOfMainCamera();
+        Transform _camera = Maincode_Gameplay.Instance.GetTransformOfMainCamera();
         Wait(2f);
         Assert.Equal(11f, _camera.position.x, 2);
         Assert.Equal(6f, _camera.position.y, 2);
