@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 8 to 14: the level, the character, what it touches, skills, enemies, the end of a level.</summary>
+/// <summary>The level, the character, what it touches, skills, enemies, the end of a level.</summary>
 public class TheGameplayTests : TheTestHost
 {
     private static int CountOf(string name)

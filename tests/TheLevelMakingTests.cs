@@ -3,7 +3,7 @@ using Tiled2Unity;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 19 to 21 and 23: level making, moving scenery, pooling and the Tiled2Unity helpers.</summary>
+/// <summary>Level making, moving scenery, pooling and the Tiled2Unity helpers.</summary>
 public class TheLevelMakingTests : TheTestHost
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 6 and 7: the level selection over the worlds, and the level buttons.</summary>
+/// <summary>The level selection over the worlds, and the level buttons.</summary>
 public class TheLevelSelectionTests : TheTestHost
 {
     private static string SpriteOf(int iLevel)

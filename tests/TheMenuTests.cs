@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 5 and 16 to 18: the splash, game data, menu, story, credits, scene changes, popups, sound.</summary>
+/// <summary>The splash, game data, menu, story, credits, scene changes, popups, sound.</summary>
 public class TheMenuTests : TheTestHost
 {
     [Fact]

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static TheEnumDefine;
 
-/// <summary>The rules the jobs rest on: touches by kind, protection, hearts, bonuses, gifts, rating.</summary>
+/// <summary>The rules that play rests on: touches by kind, protection, hearts, bonuses, gifts, rating.</summary>
 public class TheRuleTests : TheTestHost
 {
     private static GameObject Spawn(ITEMS_IN_GAME type)

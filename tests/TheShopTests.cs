@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15 and 22: the shop, the ads and the analytics.</summary>
+/// <summary>The shop, the ads and the analytics.</summary>
 public class TheShopTests : TheTestHost
 {
     private static TheTrackOfShop Row(string id)
